@@ -74,10 +74,12 @@ namespace NeuralNetwork
                     if (a[j] && W[index][j] != null)
                     {
                         // DotProduct is recomputed after each change, so later weights in the same
-                        // row see the sum already moved by earlier ones. Weights move up when the
-                        // unit should fire and down when it should not.
+                        // row see the sum already moved by earlier ones. When the unit should fire,
+                        // weights move the sum toward its threshold. When it should not, they move
+                        // down: by the sum's distance below the threshold, or by the whole sum once
+                        // it reaches the threshold.
                         if (a[index]) W[index][j] += learningRate * (t[index] - DotProduct(index));
-                        else W[index][j] -= learningRate * (t[index] - DotProduct(index));
+                        else W[index][j] -= learningRate * (DotProduct(index) < t[index] ? t[index] - DotProduct(index) : DotProduct(index));
                     }
                 }
             }

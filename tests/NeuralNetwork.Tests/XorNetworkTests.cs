@@ -66,13 +66,14 @@ namespace NeuralNetwork.Tests
                 TestNetwork.Run(TrainVectors[k]);
                 TestNetwork.Learn(DesiredOutputs[k], 0.2);
                 TestNetwork.Reset();
+                Assert.Equal(DesiredOutputs[k][0], RunOnce(TestNetwork, TrainVectors[k]));
             }
 
             double?[][] WeightMatrix = TestNetwork.GetWeightMatrix();
             Assert.Equal(0.36, WeightMatrix[2][0].Value, 9);
             Assert.Equal(0.352, WeightMatrix[2][1].Value, 9);
-            Assert.Equal(0.8, WeightMatrix[3][0].Value, 9);
-            Assert.Equal(0.84, WeightMatrix[3][1].Value, 9);
+            Assert.Equal(0.68, WeightMatrix[3][0].Value, 9);
+            Assert.Equal(0.704, WeightMatrix[3][1].Value, 9);
             Assert.False(RunOnce(TestNetwork, true, false));
             Assert.False(RunOnce(TestNetwork, false, true));
             Assert.True(RunOnce(TestNetwork, true, true));
