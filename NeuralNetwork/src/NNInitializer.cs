@@ -33,7 +33,6 @@ namespace NeuralNetwork
         {
             for (int j = 0; j < n;++j)
             {
-                #region
                 // c counts the incoming connections of unit j and sets the column count of the
                 // system.
                 c = 0;
@@ -41,9 +40,7 @@ namespace NeuralNetwork
                 {
                     if (Wmask[j][i] != null) ++c;
                 }
-                #endregion
 
-                #region
                 double[][] X = new double[c][];
                 int m = 0;
                 for (int i = 0;i < n;++i)
@@ -52,8 +49,6 @@ namespace NeuralNetwork
                     // element l lines up with the l-th non-null mask entry.
                     if (Wmask[j][i] != null) X[m++] = A[i];
                 }
-                #endregion              
-                #region
                 if (c > 0)
                 {
                     DotNetMatrix.GeneralMatrix XMatrix = new DotNetMatrix.GeneralMatrix(X);
@@ -72,7 +67,6 @@ namespace NeuralNetwork
                     // Here c is 0, so the row holds only nulls and W[j] shares the mask's array.
                     W[j] = Wmask[j];
                 }
-                #endregion
             }
 
         }
@@ -80,23 +74,16 @@ namespace NeuralNetwork
         {
             // Every solved unit gets threshold 1.0.
             t[k] = 1.0;
-            #region
             double[][] Y = new double[r][];
             for (int i = 0; i < r; ++i)
             {
                 double[] row = { A[k][i] };
                 Y[i] = row;
             }
-            #endregion
-            #region
             DotNetMatrix.GeneralMatrix YMatrix = new DotNetMatrix.GeneralMatrix(Y);
-            #endregion
-            #region
             // The system solved is X^T·w = A[k], so that the weighted sums reproduce unit k's
             // activations in each example.
             DotNetMatrix.GeneralMatrix X = ATrans.Solve(YMatrix);
-            #endregion  
-            #region
             int l = 0;
             // newRow is the same array as Wmask[k], so filling it also overwrites the mask
             // entries.
@@ -108,7 +95,6 @@ namespace NeuralNetwork
                     newRow[i] = X.GetElement(l++, 0);
                 }
             }
-            #endregion                
             return newRow;
         }
         public double?[] SolveSecondCase(int k)
