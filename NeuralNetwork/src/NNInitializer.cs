@@ -77,8 +77,7 @@ namespace NeuralNetwork
             double[][] Y = new double[r][];
             for (int i = 0; i < r; ++i)
             {
-                double[] row = { A[k][i] };
-                Y[i] = row;
+                Y[i] = new double[] { A[k][i] };
             }
             DotNetMatrix.GeneralMatrix YMatrix = new DotNetMatrix.GeneralMatrix(Y);
             // The system solved is X^T·w = A[k], so that the weighted sums reproduce unit k's
@@ -101,8 +100,7 @@ namespace NeuralNetwork
         {
             // One of the solutions was taken here
             t[k] = 1;
-            double?[] newRow = { 0.5, 0.5, null, null };
-            return newRow;
+            return new double?[] { 0.5, 0.5, null, null };
         }
 
         public double?[][] GetWeightMatrix()
